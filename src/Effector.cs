@@ -1,0 +1,18 @@
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "file", menuName = "SO/Effector")]
+public class Effector : ScriptableObject
+{
+    public int ID;
+    public Sprite Icon;
+    public string Title;
+    public UpperStt upst;
+    [SerializeField] private LevelHelper[] levelSt;
+}
+
+[System.Serializable]
+public class LevelHelper
+{
+    public string Description;
+    public float Value;
+}

@@ -1,0 +1,72 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UIManager : MonoBehaviour
+{
+    public UnityEngine.UI.Text CopperCoinsText;
+    public UnityEngine.UI.Text FoodText;
+    public GameObject InfoWindow;
+    public GameObject OtherCtive;
+
+    public InfoWindow infoWindow;
+
+    private unit _unit;
+
+    private static UIManager _instance;
+
+    public void UpdateTextCoinsndFood(int coins, int food)
+    {
+        CopperCoinsText.text = coins.ToString();
+        FoodText.text = food.ToString();
+    }
+
+    public void OtherFuncOpen(bool x, unit unit)
+    {
+        _unit = unit;
+        OtherCtive.SetActive(x);
+    }
+
+    public void openInfoWindow()
+    {
+        if (_unit == null) return;
+        InfoWindow.SetActive(true);
+
+        var tmp = new InfoUnit()
+        {
+            AGI = _unit.Agi,
+            STR = _unit.Str,
+            INT = _unit.Int,
+            NAME = _unit.Name,
+            effectors = _unit.Effects,
+            wp1 = _unit.WpIDFirst,
+            wp2 = _unit.WpIDSecond,
+            UNIT = _unit
+        };
+
+        infoWindow.setInfo(tmp);
+    }
+
+    public static UIManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = FindFirstObjectByType<UIManager>();
+            }
+            return _instance;
+        }
+    }
+
+    void Awake()
+    {
+        if (_instance != null && _instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
+
+        _instance = this;
+    }
+}

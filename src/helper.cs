@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class helper : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}
