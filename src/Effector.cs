@@ -10,6 +10,8 @@ public class Effector : ScriptableObject
     [SerializeField] private LevelHelper[] levelSt;
 }
 
+public enum UpperStt { STR, AGI, INT }
+
 [System.Serializable]
 public class LevelHelper
 {

@@ -2,6 +2,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
+public enum StateAnim { Idle, Run }
+
 [System.Serializable]
 public class FrameAnima
 {

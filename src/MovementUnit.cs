@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum TypeWPAnim { SingleSwordR, SingleSwordL, DualSword, Skear }
+
 public class MovementUnit : MonoBehaviour
 {
     private Vector3 targetPosition;

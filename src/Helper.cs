@@ -1,7 +1,10 @@
 using UnityEngine;
 
-public class helper : MonoBehaviour
+public class Helper : MonoBehaviour
 {
+    public static unit unitCho0sen;
+    public static int HndChoosen;
+
     void Start()
     {
         
