@@ -147,7 +147,7 @@ namespace UnityEngine
             try { more = routine.MoveNext(); }
             catch (Exception e) { Debug.LogError(e); }
             if (!more) Engine.coroutines.Remove(this);
-            resumeAt = Time.time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime);
+            else resumeAt = Time.time + (routine.Current is WaitForSeconds w ? w.seconds : Time.deltaTime);
         }
     }
 
