@@ -34,7 +34,7 @@ namespace UnityEngine
                 GameObject.all.Remove(g);
                 foreach (var c in g.components) Destroy(c);
             }
-            if (o is MonoBehaviour m && m.awoken && m.enabled && m.gameObject.activeSelf) Engine.Call(m, "OnDisable");
+            if (o is MonoBehaviour m && m.gameObject.activeSelf) m.Sleep();
             if (o is ScriptableObject || o is MonoBehaviour { awoken: true }) Engine.Call(o, "OnDestroy");
             o.destroyed = true;
         }
@@ -74,7 +74,7 @@ namespace UnityEngine
             activeSelf = value;
             foreach (var m in components.OfType<MonoBehaviour>().ToList())
                 if (value) m.Wake();
-                else if (m.awoken && m.enabled) Engine.Call(m, "OnDisable");
+                else m.Sleep();
         }
     }
 
@@ -110,6 +110,11 @@ namespace UnityEngine
                 Engine.Call(this, "Awake");
             }
             if (live) Engine.Call(this, "OnEnable");
+        }
+
+        internal void Sleep()
+        {
+            if (awoken && enabled) Engine.Call(this, "OnDisable");
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)

@@ -16,7 +16,7 @@ public class JobTests
     public JobTests() => Console.SetError(log);
 
     MovementUnit Unit(int i) => scene.units[i].GetComponent<MovementUnit>();
-    bool[] Selected() => scene.units.Select(u => u.GetComponent<MovementUnit>().Choose.enabled).ToArray();
+    bool[] Selected() => scene.units.Select((u, i) => Unit(i).Choose.enabled).ToArray();
 
     void Click(int x, int y)
     {
