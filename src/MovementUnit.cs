@@ -31,7 +31,7 @@ public class MovementUnit : MonoBehaviour
     {
         if (transform.position.x - destination.x > 0)
             transform.rotation = Quaternion.Euler(0, 180, 0);
-        else
+        else if (transform.position.x - destination.x < 0)
             transform.rotation = Quaternion.Euler(0, 0, 0);
     }
 

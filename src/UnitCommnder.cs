@@ -53,14 +53,16 @@ public class UnitCommnder : MonoBehaviour
 
             // Рассчитываем смещение каждого юнита от центра группы
             Vector3 centerPos = Vector3.zero;
+            int count = 0;
             foreach (var unit in selectedUnits)
             {
                 if (unit != null)
                 {
                     centerPos += unit.transform.position;
+                    count++;
                 }
             }
-            centerPos /= selectedUnits.Count;
+            centerPos /= count;
 
             // Устанавливаем каждому юниту свою цель (с сохранением строя)
             foreach (var unit in selectedUnits)
@@ -135,10 +137,7 @@ public class UnitCommnder : MonoBehaviour
             unit.UnitOnControlled(true);
         }
 
-        if (selectedUnits.Count == 1)
-        {
-            UIManager.Instance.OtherFuncOpen(selectedUnits.Count == 1,selectedUnits[0].GetComponent<unit>());
-        }
+        UIManager.Instance.OtherFuncOpen(selectedUnits.Count == 1,selectedUnits[0].GetComponent<unit>());
         
     }
 

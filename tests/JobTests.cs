@@ -138,8 +138,19 @@ public class JobTests
         Assert.Equal(new Vector3(-4.5f, 3, 0), Unit(0).transform.position);
         Assert.Equal(new Vector3(-1.5f, 3, 0), Unit(1).transform.position);
         Assert.False(Unit(0).animatorFeet.GetBool("run") || Unit(1).animatorHnds.GetBool("run"));
+        Assert.Equal(180, Unit(0).transform.rotation.eulerAngles.y);
         scene.Do("right 700 300");
         Assert.Equal(0, Unit(1).transform.rotation.eulerAngles.y);
+    }
+
+    [Fact]
+    public void RightClick_CentresTheGroupOnItsLiveUnits()
+    {
+        foreach (var line in new[] { "down 180 250", "move 430 350", "up 430 350" }) scene.Do(line);
+        UnityEngine.Object.Destroy(scene.units[1].gameObject);
+        scene.Do("right 220 480");
+        scene.Do("wait 4");
+        Assert.Equal(new Vector3(-3, 3, 0), Unit(0).transform.position);
     }
 
     [Fact]
