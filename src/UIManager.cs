@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 public class UIManager : MonoBehaviour
 {
-    public UnityEngine.UI.Text CopperCoinsText;
-    public UnityEngine.UI.Text FoodText;
+    public Text CopperCoinsText;
+    public Text FoodText;
     public GameObject InfoWindow;
     public GameObject OtherCtive;
 
@@ -20,10 +20,10 @@ public class UIManager : MonoBehaviour
         FoodText.text = food.ToString();
     }
 
-    public void OtherFuncOpen(bool x, unit unit)
+    public void OtherFuncOpen(bool active, unit unit)
     {
         _unit = unit;
-        OtherCtive.SetActive(x);
+        OtherCtive.SetActive(active);
     }
 
     public void openInfoWindow()
@@ -31,7 +31,7 @@ public class UIManager : MonoBehaviour
         if (_unit == null) return;
         InfoWindow.SetActive(true);
 
-        var tmp = new InfoUnit()
+        infoWindow.setInfo(new InfoUnit()
         {
             AGI = _unit.Agi,
             STR = _unit.Str,
@@ -41,9 +41,7 @@ public class UIManager : MonoBehaviour
             wp1 = _unit.WpIDFirst,
             wp2 = _unit.WpIDSecond,
             UNIT = _unit
-        };
-
-        infoWindow.setInfo(tmp);
+        });
     }
 
     public static UIManager Instance
