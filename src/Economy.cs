@@ -31,9 +31,9 @@ public class Economy : MonoBehaviour
         set => _cost = value;
     }
 
-    public void useMoney(int x)
+    public void useMoney(int amount)
     {
-        CopperCoins -= x;
+        CopperCoins -= amount;
     }
 
     public bool SellPsheno(int mount)

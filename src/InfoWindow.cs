@@ -24,9 +24,9 @@ public class InfoWindow : MonoBehaviour
         UpdateWindow();
     }
 
-    public void ChooseWpForHndNumber(int x)
+    public void ChooseWpForHndNumber(int hnd)
     {
-        Helper.HndChoosen = x;
+        Helper.HndChoosen = hnd;
         ChooseWpBtn.SetActive(true);
     }
 
@@ -44,25 +44,25 @@ public class InfoWindow : MonoBehaviour
         AGI_br.value = info.AGI;
         INT_br.value = info.INT;
 
-        WeaponData a = null;
-        WeaponData b = null;
+        WeaponData first = null;
+        WeaponData second = null;
 
         if (info.wp1 >= 0)
         {
-            a = DataWeaponDatas.Instance.GetItem(info.wp1);
+            first = DataWeaponDatas.Instance.GetItem(info.wp1);
         }
         if (info.wp2 >= 0)
         {
-            b = DataWeaponDatas.Instance.GetItem(info.wp2);
+            second = DataWeaponDatas.Instance.GetItem(info.wp2);
         }
 
-        if (a != null)
+        if (first != null)
         {
-            hnd1.sprite = a.sprite;
+            hnd1.sprite = first.sprite;
         }
-        if (b != null)
+        if (second != null)
         {
-            hnd2.sprite = b.sprite;
+            hnd2.sprite = second.sprite;
         }
     }
     void OnEnable()

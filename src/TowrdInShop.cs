@@ -17,9 +17,9 @@ public class TowrdInShop : MonoBehaviour
         if (ID_WP <= -1)
             return;
 
-        WeaponData a = DataWeaponDatas.Instance.GetItem(ID_WP);
-        viewWp.sprite = a.sprite;
-        descp.text = string.Format("{0}\n{1}\n\nЦена: {2}", a.Name, a.Description, COST);
+        WeaponData weapon = DataWeaponDatas.Instance.GetItem(ID_WP);
+        viewWp.sprite = weapon.sprite;
+        descp.text = string.Format("{0}\n{1}\n\nЦена: {2}", weapon.Name, weapon.Description, COST);
     }
 
 
