@@ -81,6 +81,5 @@ public class InfoWindow : MonoBehaviour
     public void setNullInfo()
     {
         info = new InfoUnit { STR = -1 };
-        info.STR = -1;
     }
 }
