@@ -1,4 +1,4 @@
-// The start: builds the scene, reads commands from standard input (one a line, see README),
+// Builds the scene, reads commands from standard input (one a line, see README),
 // and prints what the screen shows after each.
 using System;
 using System.Linq;

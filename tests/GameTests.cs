@@ -7,13 +7,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of shared/jobs.md, each on a fresh scene of the example, then the rules they rest on.
-public class JobTests
+// Each test on a fresh scene of the example: what the player does, then the rules it rests on.
+public class GameTests
 {
     readonly GameScene scene = new GameScene();
     readonly StringWriter log = new StringWriter();
 
-    public JobTests() => Console.SetError(log);
+    public GameTests() => Console.SetError(log);
 
     MovementUnit Unit(int i) => scene.units[i].GetComponent<MovementUnit>();
     bool[] Selected() => scene.units.Select((u, i) => Unit(i).Choose.enabled).ToArray();
